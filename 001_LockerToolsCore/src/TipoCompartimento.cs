@@ -1,0 +1,16 @@
+// ReSharper disable RedundantUsingDirective
+using Locker.Tools.Core;
+using System = global::System;
+// ReSharper restore RedundantUsingDirective
+namespace Locker.Tools.Core
+{
+
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("NJsonSchema", "10.4.5.0 (Newtonsoft.Json v12.0.0.0)")]
+	public enum TipoCompartimento
+	{
+		_0 = 0,
+
+		_1 = 1,
+
+	}
+}

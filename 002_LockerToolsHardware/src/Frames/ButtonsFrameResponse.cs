@@ -1,0 +1,34 @@
+using System;
+using System.Globalization;
+
+namespace Locker.Tools.Hardware.Frames
+{
+    /// <summary>
+    /// CommandProcessor &#60;Version&#62;,17,&#60;SequenceNumber&#62;,&#60;ID&#62;,&#60;STATUS&#62;
+    /// </summary>
+    public class ButtonsFrameResponse : SerialFrame
+    {
+        #region Properties
+        /// <summary>
+        /// Stays 0 when field 3 is absent; a present but non-numeric field throws FormatException.
+        /// </summary>
+        public int ID { get; }
+        public int Status { get; }
+        #endregion
+
+        #region Constructors
+        public ButtonsFrameResponse(string[] splitted) : base(splitted)
+        {
+            if (splitted != null && splitted.Length > 3)
+            {
+                ID = int.Parse(splitted[3], NumberStyles.Integer, CultureInfo.InvariantCulture.NumberFormat);
+            }
+            if (splitted != null && splitted.Length > 4)
+            {
+                // Status stays 0 when the frame has only four fields.
+                Status = int.Parse(splitted[4], NumberStyles.Integer, CultureInfo.InvariantCulture.NumberFormat);
+            }
+        }
+        #endregion
+    }
+}

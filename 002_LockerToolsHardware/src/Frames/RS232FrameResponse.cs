@@ -1,0 +1,28 @@
+using System;
+
+namespace Locker.Tools.Hardware.Frames
+{
+    /// <summary>
+    /// CommandProcessor &#60;Version&#62;,15,&#60;SequenceNumber&#62;,&#60;Response&#62;,&#60;CardReadIni&#62;,&#60;CardId&#62;,&#60;ErrorCode
+    /// </summary>
+    public class RS232FrameResponse : SerialFrame
+    {
+        #region Properties
+        /// <summary>
+        /// Raw field 4 text; stays null when fewer than five fields arrive.
+        /// </summary>
+        public string CardID { get; private set; }
+        #endregion
+
+        #region Constructors
+        public RS232FrameResponse(string[] splitted) : base(splitted)
+        {
+            if (splitted != null && splitted.Length >= 5)
+            {
+                // Field 3 (response) is skipped; only the text at index 4 is kept.
+                CardID = splitted[4];
+            }
+        }
+        #endregion
+    }
+}

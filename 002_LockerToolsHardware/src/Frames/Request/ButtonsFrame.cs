@@ -1,0 +1,39 @@
+using System;
+
+namespace Locker.Tools.Hardware.Frames.Request
+{
+    /// <summary>
+    /// Buttons Frame.
+    /// <br></br>
+    /// <b>Format: </b>
+    /// <br></br>
+    /// <i>$&#60;CommandProcessor Version&#62;,&#60;Type of Frame&#62;,&#60;Sequence Number&#62;#</i>
+    /// </summary>
+    public class ButtonsFrame : SerialFrame
+    {
+        #region Constructors
+        /// <summary>
+        /// Buttons Frame Constructor.
+        /// </summary>
+        public ButtonsFrame()
+        {
+            // Header-only request: version, type and sequence number.
+            TypeOfFrame = FrameType.Buttons;
+            SetElements();
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Adds the needed properties to the list.
+        /// </summary>
+        private void SetElements()
+        {
+            // Order is the wire order; changing it changes the sent frame.
+            elems.Add(CommandProcessorVersion);
+            elems.Add((int)TypeOfFrame);
+            elems.Add(SequenceNumber);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+using Qml.Net;
+
+namespace Locker.Tools
+{
+    public class Dispatcher
+    {
+        private static QCoreApplication app;
+
+        public static void Init(QGuiApplication coreApp)
+        {
+            app = coreApp;
+        }
+
+        public static void Run(Action p)
+        {
+            if (app == null) return;
+
+            app.Dispatch(p);
+        }
+    }
+}
