@@ -1,6 +1,5 @@
 // ReSharper disable RedundantUsingDirective
 using Locker.Tools.Core;
-using System = global::System;
 // ReSharper restore RedundantUsingDirective
 namespace Locker.Tools.Core
 {

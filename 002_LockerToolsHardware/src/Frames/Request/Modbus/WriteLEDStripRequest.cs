@@ -1,5 +1,5 @@
 using System;
-using static Locker.Tools.Hardware.Frames.Request.Modbus.SmartLockerProtocolFrame;
+using static Locker.Tools.Hardware.Frames.Request.SmartLockerProtocolFrame;
 
 namespace Locker.Tools.Hardware.Frames.Request.Modbus
 {

@@ -1,0 +1,8 @@
+namespace Locker.Tools.Data.Models
+{
+    public enum CavityStatus
+    {
+        Working,
+        Broken
+    }
+}

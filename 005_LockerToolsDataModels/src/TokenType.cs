@@ -1,0 +1,7 @@
+namespace Locker.Tools.Data.Models
+{
+    public enum TokenType
+    {
+        RFID
+    }
+}
