@@ -55,7 +55,6 @@ namespace Qml.Net
     {
         public static int RegisterType<T>(string uri, int versionMajor, int versionMinor)
         {
-            Console.WriteLine($"Registered {typeof(T).Name} in {uri} {versionMajor}.{versionMinor}");
             return 0;
         }
     }
