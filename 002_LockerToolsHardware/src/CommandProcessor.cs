@@ -172,12 +172,10 @@ namespace Locker.Tools.Hardware
                         if (frame is AsyncEventFrameResponse asyncEventFrameResponse)
                         {
                             Locker.Tools.Tools.Debug.Log("Inner: "+asyncEventFrameResponse.InnerFrame);
-                            // This tests the outer frame type, which is AsyncEvent in this branch,
-                            // so the RS232 case cannot match here.
-                            switch (frame.TypeOfFrame)
+                            switch (asyncEventFrameResponse.InnerFrame.TypeOfFrame)
                             {
                                 case SerialFrame.FrameType.RS232:
-                                    RS232FrameResponse f = frame as RS232FrameResponse;
+                                    RS232FrameResponse f = asyncEventFrameResponse.InnerFrame as RS232FrameResponse;
                                     var args = new TokenReceivedEventArgs()
                                     {
                                         Token = f.CardID

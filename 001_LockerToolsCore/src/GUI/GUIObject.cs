@@ -106,10 +106,8 @@ namespace Locker.Tools.Core.GUI
                             FW = args["fw"];
                             SW = args["sw"];
                             HW = args["hw"];
-                            // int.Parse throws if "locknumber" is not integer text, and no
-                            // properties after this line are logged.
+                            // int.Parse throws if "locknumber" is not integer text.
                             LockNumber = int.Parse(args["locknumber"]);
-                            Debug.Log($"Status: {args["status"]}");
                             break;
                     }
                     break;

@@ -108,7 +108,7 @@ namespace Locker.Tools.Core.GUI.Frames
     {
         public SetLedResponse(ResponseType status)
         {
-            Action = "CLEAR";
+            Action = "SET";
             TOF = GUITypeOfFrame.LED;
             Data.Add("status", status.ToString());
         }
@@ -118,8 +118,8 @@ namespace Locker.Tools.Core.GUI.Frames
     {
         public SetLockResponse(ResponseType status)
         {
-            Action = "CLEAR";
-            TOF = GUITypeOfFrame.LED;
+            Action = "SET";
+            TOF = GUITypeOfFrame.Lock;
             Data.Add("status", status.ToString());
         }
     }
