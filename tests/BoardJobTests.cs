@@ -17,30 +17,6 @@ using Xunit;
 namespace Locker.Tools.Tests
 {
     /// <summary>
-    /// What the program prints, read as it comes.
-    /// </summary>
-    public sealed class Output : TextWriter
-    {
-        private readonly StringBuilder text = new();
-
-        public override Encoding Encoding => Encoding.UTF8;
-
-        public override void Write(char value)
-        {
-            lock (text) text.Append(value);
-        }
-
-        public bool Shows(string s, int ms = 5000)
-        {
-            for (var waited = 0; waited <= ms; waited += 50, Thread.Sleep(50))
-            {
-                lock (text) if (text.ToString().Contains(s)) return true;
-            }
-            return false;
-        }
-    }
-
-    /// <summary>
     /// The kiosk's jobs on the objects that Program made, as the QML reaches them, with the test as
     /// the board. Signals are printed by the dispatcher running as app.Exec runs it in the kiosk.
     /// </summary>

@@ -10,35 +10,6 @@ using Xunit;
 
 namespace Locker.Tools.Tests
 {
-    /// <summary>
-    /// Gathers what is written to the console while it lives.
-    /// </summary>
-    public sealed class ConsoleLog : IDisposable
-    {
-        private readonly TextWriter old = Console.Out;
-        private readonly StringWriter text = new();
-        private readonly TextWriter writer;
-
-        public ConsoleLog()
-        {
-            writer = TextWriter.Synchronized(text);
-            Console.SetOut(writer);
-        }
-
-        public override string ToString()
-        {
-            lock (writer) return text.ToString();
-        }
-
-        public bool WaitFor(string line)
-        {
-            for (int i = 0; i < 100 && !ToString().Contains(line); i++) Thread.Sleep(100);
-            return ToString().Contains(line);
-        }
-
-        public void Dispose() => Console.SetOut(old);
-    }
-
     public class ImportTests
     {
         /// <summary>
@@ -119,7 +90,8 @@ namespace Locker.Tools.Tests
             using (var ctx = new AppDBContext()) ctx.Database.EnsureDeleted();
             var file = TempFile("Ana;Warehouse;1A:255;User\n");
 
-            using (var log = new ConsoleLog())
+            var log = new Output();
+            Console.SetOut(log);
             {
                 typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)!
                     .Invoke(null, new object[] { new[] { "-u", file, "--bogus" } });
@@ -157,22 +129,23 @@ namespace Locker.Tools.Tests
             Program.RunOptions(new Options { UserFile = ImportTests.TempFile("Ana;Warehouse;1A:255;User\n") });
 
             using var pty = new PtyPair();
-            using var log = new ConsoleLog();
+            var log = new Output();
+            Console.SetOut(log);
             new Thread(() => Program.RunOptions(new Options { SerialPort = pty.Near, SerialReader = "/nonexistent/scanner" })) { IsBackground = true }.Start();
-            Assert.True(log.WaitFor("Database is ready") && log.WaitFor("SerialReader started"));
+            Assert.True(log.Shows("Database is ready", 10000) && log.Shows("SerialReader started"));
             var auth = (Authenticator)typeof(Program).GetField("authenticator", BindingFlags.NonPublic | BindingFlags.Static)!.GetValue(null)!;
             using var far = pty.OpenFar();
 
             // What the watchdog does while it registers the context properties again.
             auth.disableAuth();
             Board.SendCard(far, "1A0000FF");
-            Assert.True(log.WaitFor("Auth not allowed"));
+            Assert.True(log.Shows("Auth not allowed"));
             Thread.Sleep(300);
             Assert.DoesNotContain("Executing auth", log.ToString());
 
             auth.enableAuth();
             Board.SendCard(far, "1A0000FF");
-            Assert.True(log.WaitFor("Signal Authenticator.authenticatedUser()"));
+            Assert.True(log.Shows("Signal Authenticator.authenticatedUser()"));
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using Locker.Tools.Data;
 using Locker.Tools.Hardware.Frames.Request;
@@ -45,6 +46,35 @@ namespace Locker.Tools.Tests
         {
             socat.Kill();
             socat.WaitForExit();
+        }
+    }
+
+    /// <summary>
+    /// What the program prints, read as it comes.
+    /// </summary>
+    public sealed class Output : TextWriter
+    {
+        private readonly StringBuilder text = new();
+
+        public override Encoding Encoding => Encoding.UTF8;
+
+        public override void Write(char value)
+        {
+            lock (text) text.Append(value);
+        }
+
+        public override string ToString()
+        {
+            lock (text) return text.ToString();
+        }
+
+        public bool Shows(string s, int ms = 5000)
+        {
+            for (var waited = 0; waited <= ms; waited += 50, Thread.Sleep(50))
+            {
+                if (ToString().Contains(s)) return true;
+            }
+            return false;
         }
     }
 
