@@ -92,12 +92,10 @@ namespace Locker.Tools.Tests
 
             var log = new Output();
             Console.SetOut(log);
-            {
-                typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)!
-                    .Invoke(null, new object[] { new[] { "-u", file, "--bogus" } });
-                Assert.Contains("HandleParseError", log.ToString());
-                Assert.Contains("UnknownOptionError", log.ToString());
-            }
+            typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static)!
+                .Invoke(null, new object[] { new[] { "-u", file, "--bogus" } });
+            Assert.Contains("HandleParseError", log.ToString());
+            Assert.Contains("UnknownOptionError", log.ToString());
             Assert.False(File.Exists("locker.db"));
         }
     }
@@ -116,6 +114,24 @@ namespace Locker.Tools.Tests
             Assert.True(auth.isMaster && auth.isMaintenance);
             auth.logout();
             Assert.False(auth.isMaster || auth.isMaintenance);
+        }
+
+        [Fact]
+        public void OtherCallsActivateTheirSignals()
+        {
+            var log = new Output();
+            Console.SetOut(log);
+            var auth = new Authenticator();
+            auth.authenticateParcel("123456");
+            auth.authenticateMaintenance("0000");
+            auth.requestClientLogin("P1");
+            auth.tooManyRetries(30);
+            auth.authenticationFailed();
+            Assert.Contains("Signal Authenticator.authenticated()", log.ToString());
+            Assert.Contains("Signal Authenticator.authenticatedMaintenance()", log.ToString());
+            Assert.Contains("Signal Authenticator.requestClientLogin(P1)", log.ToString());
+            Assert.Contains("Signal Authenticator.tooManyRetries(30)", log.ToString());
+            Assert.Contains("Signal Authenticator.authenticationFailed()", log.ToString());
         }
 
         /// <summary>
