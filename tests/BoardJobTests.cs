@@ -92,6 +92,9 @@ namespace Locker.Tools.Tests
             {
                 Assert.True(output.Shows("SerialSender started!"));
                 using var far = hmi.OpenFar();
+                // A card id too short to convert is logged, and the kiosk goes on.
+                Board.SendCard(far, "1A");
+                Assert.True(output.Shows("Error: Error: startIndex"));
                 Board.SendCard(far, "1A0000FF");
                 Assert.True(output.Shows("Card Received: 1A0000FF -> 1A:255"));
                 Assert.True(output.Shows("Signal Authenticator.authenticatedUser()"));
@@ -200,8 +203,43 @@ namespace Locker.Tools.Tests
             ((System.Timers.Timer)timer.GetValue(door)!).Interval = 200;
             Assert.True(output.Shows("Signal Parcel.doorError()"));
             Assert.False(output.Shows("Signal Parcel.doorClosed()", 0));
-            // The reads still on their way go out before the pty is gone.
-            Thread.Sleep(200);
+            // The reads still on their way time out before the door is opened again.
+            Thread.Sleep(2000);
+            far.DiscardInBuffer();
+
+            // A new opening counts its own failures: one failed read is no error.
+            output = Watch();
+            door.open();
+            Board.AnswerLockerRequest(far, 0);
+            Board.AnswerLockerRequest(far, 1);
+            far.ReadLine();
+            Board.AnswerLockerRequest(far, 0);
+            Assert.True(output.Shows("Signal Parcel.doorClosed()"));
+            Assert.False(output.Shows("Signal Parcel.doorError()", 0));
+        }
+
+        [Fact]
+        public void DoorOpenedAgainIsPolledByItsLastOpeningOnly()
+        {
+            var doors = Doors();
+            var output = Watch();
+            using var pty = new PtyPair();
+            using var far = StartHal(pty);
+
+            var door = doors.getDoor("2");
+            var timer = typeof(LockerDoor).GetField("doorTimer", BindingFlags.NonPublic | BindingFlags.Instance)!;
+            for (int i = 0; i < 2; i++)
+            {
+                door.open();
+                Board.AnswerLockerRequest(far, 0);
+                Board.AnswerLockerRequest(far, 1);
+                while (timer.GetValue(door) is null) Thread.Sleep(10);
+            }
+            Board.AnswerLockerRequest(far, 0);
+            Assert.True(output.Shows("Signal Parcel.doorClosed()"));
+            // Once closed, the door is read no more.
+            far.ReadTimeout = 3000;
+            Assert.Throws<TimeoutException>(() => far.ReadLine());
         }
     }
 }

@@ -38,14 +38,21 @@ namespace Locker.Tools.Tests
         }
 
         [Fact]
-        public void UserImportSkipsBadRowsAndANameAlreadyHoldingTheCard()
+        public void UserImportSkipsBadRowsAndACardAlreadyHeldAndLinksAFreeOne()
         {
             TestDb.Fresh();
+            using (var db = new AppDBContext())
+            {
+                db.Tokens.Add(new Token { Type = TokenType.RFID, Value = "1F:1" });
+                db.SaveChanges();
+            }
             Program.RunOptions(new Options { UserFile = TempFile("name;department;card;type\nShort;Warehouse;1D:1\nBad;Warehouse;1E:1;Admin\n"
-                + "Ana;Warehouse;1A:255;User\nAna;Warehouse;1A:255;User\nRui;Warehouse;1A:255;User\n") });
+                + "Ana;Warehouse;1A:255;User\nAna;Warehouse;1A:255;User\nRui;Warehouse;1A:255;User\nEva;Office;1F:1;User\n") });
 
             using var ctx = new AppDBContext();
-            Assert.Equal(new[] { "Ana", "Rui" }, ctx.Users.OrderBy(b => b.ID).Select(b => b.Name));
+            Assert.Equal(new[] { "Ana", "Eva" }, ctx.Users.OrderBy(b => b.ID).Select(b => b.Name));
+            Assert.Equal(new[] { "1A:255", "1F:1" }, ctx.Tokens.OrderBy(b => b.Value).Select(b => b.Value));
+            Assert.Equal("Eva", ctx.Users.Single(b => b.Tokens.Any(t => t.Value == "1F:1")).Name);
         }
 
         [Fact]
@@ -117,7 +124,7 @@ namespace Locker.Tools.Tests
         }
 
         [Fact]
-        public void OtherCallsActivateTheirSignals()
+        public void OtherCallsActivateTheirSignalsAndCodesAreRefused()
         {
             var log = new Output();
             Console.SetOut(log);
@@ -126,12 +133,10 @@ namespace Locker.Tools.Tests
             auth.authenticateMaintenance("0000");
             auth.requestClientLogin("P1");
             auth.tooManyRetries(30);
-            auth.authenticationFailed();
-            Assert.Contains("Signal Authenticator.authenticated()", log.ToString());
-            Assert.Contains("Signal Authenticator.authenticatedMaintenance()", log.ToString());
+            Assert.Equal(2, log.ToString().Split("Signal Authenticator.authenticationFailed()").Length - 1);
+            Assert.DoesNotContain("Signal Authenticator.authenticated", log.ToString());
             Assert.Contains("Signal Authenticator.requestClientLogin(P1)", log.ToString());
             Assert.Contains("Signal Authenticator.tooManyRetries(30)", log.ToString());
-            Assert.Contains("Signal Authenticator.authenticationFailed()", log.ToString());
         }
 
         /// <summary>

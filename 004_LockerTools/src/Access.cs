@@ -55,15 +55,17 @@ namespace Locker.Tools
         {            
             Console.WriteLine("Auth with otp");
 
-            authenticated();                       
+            // No one-time code is issued or stored here to check otp against, so it is refused.
+            authenticationFailed();
         }
 
         public void authenticateMaintenance(string code)
         {
             Console.WriteLine("Auth with code");
 
-           
-            authenticatedMaintenance();
+            // No maintenance code is stored here to check code against, so it is refused;
+            // maintenance users log in with their card.
+            authenticationFailed();
         }
 
         public void authenticateCourier(string courierId, string courierPin)

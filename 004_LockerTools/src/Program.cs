@@ -112,84 +112,88 @@ namespace Locker.Tools
                 }).Start();
 
 
-                // Watchdog: once a second it checks both the static fields and the engine's
-                // context properties. If any is missing, all eight are registered again on the
-                // dispatcher thread, with authentication paused around it.
+                // Watchdog: once a second it has the dispatcher thread check both the static fields
+                // and the engine's context properties. If any is missing, all eight are registered
+                // again there, with authentication paused around it.
                 new Thread(() =>
                 {
                     while (true)
                     {
-                        var error = false;
-
-                        if (appStyle is null || qqae.GetContextProperty("AppStyle") is null)
+                        // The checks run on the dispatcher thread, which owns the engine.
+                        Dispatcher.Run(() =>
                         {
-                            error = true;
-                            Debug.Error("AppStyle is null");
-                        }
+                            var error = false;
 
-                        if (sysInfo is null || qqae.GetContextProperty("sysInfo") is null)
-                        {
-                            error = true;
-                            Debug.Error("SystemInfo is null");
-                        }
+                            if (appStyle is null || qqae.GetContextProperty("AppStyle") is null)
+                            {
+                                error = true;
+                                Debug.Error("AppStyle is null");
+                            }
 
-                        if (authenticator is null || qqae.GetContextProperty("authenticator") is null)
-                        {
-                            error = true;
-                            Debug.Error("Authenticator is null");
-                        }
+                            if (sysInfo is null || qqae.GetContextProperty("sysInfo") is null)
+                            {
+                                error = true;
+                                Debug.Error("SystemInfo is null");
+                            }
 
-                        if (doorManager is null || qqae.GetContextProperty("doorManager") is null)
-                        {
-                            error = true;
-                            Debug.Error("DoorManager is null");
+                            if (authenticator is null || qqae.GetContextProperty("authenticator") is null)
+                            {
+                                error = true;
+                                Debug.Error("Authenticator is null");
+                            }
 
-                        }
+                            if (doorManager is null || qqae.GetContextProperty("doorManager") is null)
+                            {
+                                error = true;
+                                Debug.Error("DoorManager is null");
 
-                        if (productManager is null || qqae.GetContextProperty("productManager") is null)
-                        {
-                            error = true;
-                            Debug.Error("ProductManager is null");
-                        }
+                            }
 
-                        if (lockerSpecs is null || qqae.GetContextProperty("lockerSpecs") is null)
-                        {
-                            error = true;
-                            Debug.Error("LockerLayoutSpecification is null");
-                        }
+                            if (productManager is null || qqae.GetContextProperty("productManager") is null)
+                            {
+                                error = true;
+                                Debug.Error("ProductManager is null");
+                            }
 
-                        if (parcel is null || qqae.GetContextProperty("parcelContainer") is null)
-                        {
-                            error = true;
-                            Debug.Error("Parcel is null");
-                        }
+                            if (lockerSpecs is null || qqae.GetContextProperty("lockerSpecs") is null)
+                            {
+                                error = true;
+                                Debug.Error("LockerLayoutSpecification is null");
+                            }
 
-                        if (dbSettings is null || qqae.GetContextProperty("dbSettings") is null)
-                        {
-                            error = true;
-                            Debug.Error("DBSettings is null");
-                        }
+                            if (parcel is null || qqae.GetContextProperty("parcelContainer") is null)
+                            {
+                                error = true;
+                                Debug.Error("Parcel is null");
+                            }
 
-                        if (error)
-                        {
-                            Debug.Log("Engine: " + qqae.Handle);
-                            authenticator!.disableAuth();
+                            if (dbSettings is null || qqae.GetContextProperty("dbSettings") is null)
+                            {
+                                error = true;
+                                Debug.Error("DBSettings is null");
+                            }
 
-                            Dispatcher.Run(() =>
-                        {
-                            // These names must stay identical to the first registration and to the
-                            // names the QML uses.
-                            qqae!.SetContextProperty("lockerSpecs", lockerSpecs);
-                            qqae!.SetContextProperty("AppStyle", appStyle);
-                            qqae!.SetContextProperty("sysInfo", sysInfo);
-                            qqae!.SetContextProperty("authenticator", authenticator);
-                            qqae!.SetContextProperty("doorManager", doorManager);
-                            qqae!.SetContextProperty("productManager", productManager);
-                            qqae!.SetContextProperty("parcelContainer", parcel);
-                            qqae!.SetContextProperty("dbSettings", dbSettings);
+                            if (error)
+                            {
+                                Debug.Log("Engine: " + qqae.Handle);
+                                authenticator!.disableAuth();
+
+                                Dispatcher.Run(() =>
+                            {
+                                // These names must stay identical to the first registration and to the
+                                // names the QML uses.
+                                qqae!.SetContextProperty("lockerSpecs", lockerSpecs);
+                                qqae!.SetContextProperty("AppStyle", appStyle);
+                                qqae!.SetContextProperty("sysInfo", sysInfo);
+                                qqae!.SetContextProperty("authenticator", authenticator);
+                                qqae!.SetContextProperty("doorManager", doorManager);
+                                qqae!.SetContextProperty("productManager", productManager);
+                                qqae!.SetContextProperty("parcelContainer", parcel);
+                                qqae!.SetContextProperty("dbSettings", dbSettings);
+                            });
+                                authenticator!.enableAuth();
+                            }
                         });
-                            authenticator!.enableAuth();
-                        }
 
                         Thread.Sleep(1000);
                     }
@@ -207,12 +211,13 @@ namespace Locker.Tools
 
                 Hal = new HALManager(opts.SerialPort);
 
-                Hal.TokenReceived += async (object? sender, TokenReceivedEventArgs e) =>
+                Hal.TokenReceived += (object? sender, TokenReceivedEventArgs e) =>
                 {
                     // The first two characters of the token are kept and its last four are read as
                     // hex and written in decimal, e.g. "1A0000FF" becomes "1A:255". A token
-                    // shorter than four characters, or with a non-hex tail, throws here. The
-                    // handler has no await, so it runs on the thread that raised the event.
+                    // shorter than four characters, or with a non-hex tail, throws here, back to
+                    // the board's reader, which logs it. The handler runs on the thread that
+                    // raised the event.
                     var card = e.Token.Substring(0, 2) + ':' + int.Parse(e.Token.Substring(e.Token.Length - 4, 4), System.Globalization.NumberStyles.HexNumber);
 
                     Debug.Log("Card Received: " + e.Token + " -> " + card);
@@ -308,9 +313,8 @@ namespace Locker.Tools
                 }
 
                 Token? tok = appdb.Tokens.Where(b => b.Value.Equals(card)).FirstOrDefault();
-                // A row is skipped only when the same name is already linked to a token with this
-                // value.
-                if (tok is not null && appdb.Users.Any(b => b.Name.Equals(user) && b.Tokens.Contains(tok)))
+                // A row is skipped when any user is already linked to a token with this value.
+                if (tok is not null && appdb.Users.Any(b => b.Tokens.Contains(tok)))
                 {
                     continue;
                 }
@@ -329,12 +333,13 @@ namespace Locker.Tools
                 }
 
 
-                var tk = new Token
+                // A stored token that no user holds is linked to this user, not stored again.
+                var tk = tok ?? new Token
                 {
                     Type = TokenType.RFID,
                     Value = card,
                 };
-                appdb.Tokens.Add(tk);
+                if (tok is null) appdb.Tokens.Add(tk);
                 // The token is saved before the user that references it.
                 appdb.SaveChanges();
 

@@ -49,6 +49,9 @@ namespace Locker.Tools.Models
                 }
             }
 
+            // The timer of an earlier opening stops polling, and failures are counted afresh.
+            doorTimer?.Dispose();
+            counter = 0;
             // Inicia o timer para monitorar o estado da porta
             doorTimer = new System.Timers.Timer();
             doorTimer.Interval = 2000; // Intervalo de 2 segundos
@@ -60,7 +63,7 @@ namespace Locker.Tools.Models
 
         /// <summary>
         /// Stops on the first read that reports closed, or after five failed reads. Failures are
-        /// counted across ticks and locks and never reset, so five failures in total end polling.
+        /// counted across ticks and locks since the last open, so five in total end polling.
         /// </summary>
         private async void DoorTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
