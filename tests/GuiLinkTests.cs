@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using Locker.Tools.Core;
 using Locker.Tools.Core.GUI;
 using Locker.Tools.Core.GUI.Frames;
@@ -110,6 +113,69 @@ namespace Locker.Tools.Tests
             link.Client.SendAction(new GetDoorAction("1-1", 2));
             Assert.True(link.ClientReplies.TryTake(out var reply, 5000));
             Assert.True(reply.Response);
+        }
+
+        [Fact]
+        public void LineThatIsNoFrameIsDroppedAndTheNextIsRead()
+        {
+            link.Server.Client.GetStream().Write(Encoding.UTF8.GetBytes("no frame\n"));
+            Assert.Equal("SET", link.Ask(new SetLockAction("1-1", 2)).Action);
+        }
+
+        [Fact]
+        public void ResponsesAndActionsSentAtOnceArriveWhole()
+        {
+            var response = new SetLedResponse(ResponseType.OperationSucceed);
+            response.Data["text"] = new string('x', 20000);
+            var start = new Barrier(2);
+            var responses = Task.Factory.StartNew(() =>
+            {
+                start.SignalAndWait();
+                for (int i = 0; i < 1000; i++) link.Client.SendResponse(response);
+            }, TaskCreationOptions.LongRunning);
+            start.SignalAndWait();
+            for (int i = 0; i < 1000; i++) link.Client.SendAction(new GetDoorAction("1-1", 2));
+            responses.Wait();
+            for (int i = 0; i < 1000; i++)
+            {
+                Assert.True(link.ServerReplies.TryTake(out var reply, 5000));
+                Assert.Equal("SET", Assert.IsType<GUIResponse>(reply).Action);
+                Assert.True(link.ClientReplies.TryTake(out _, 5000));
+            }
+        }
+
+        /// <summary>
+        /// A GUIClient in a process of its own (GuiClientHost) ends that process once its peer
+        /// closes the connection.
+        /// </summary>
+        [Fact]
+        public void ClientEndsWhenThePeerCloses()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            using var host = Process.Start("dotnet", $"{typeof(GuiClientHost).Assembly.Location} {((IPEndPoint)listener.LocalEndpoint).Port}");
+            try
+            {
+                listener.AcceptTcpClient().Close();
+                Assert.True(host.WaitForExit(5000));
+                Assert.Equal(1, host.ExitCode);
+            }
+            finally
+            {
+                host.Kill();
+                listener.Stop();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The entry point of the test assembly: a GUIClient on the loopback port given.
+    /// </summary>
+    public static class GuiClientHost
+    {
+        public static void Main(string[] args)
+        {
+            new GUIClient("127.0.0.1", int.Parse(args[0]));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Collections.Concurrent;
+using System.Runtime.CompilerServices;
 using NLog;
 using Locker.Tools.Hardware;
 using Locker.Tools.Hardware.Frames;
@@ -168,8 +169,10 @@ class CavityModel
     private CavityLockState state = CavityLockState.Closed;
     private int openTime = 0;
     /// <summary>
-    /// Time is in milliseconds. The default 10000 keeps the cavity open for ten seconds.
+    /// Time is in milliseconds. The default 10000 keeps the cavity open for ten seconds. It and
+    /// UpdateState run one at a time, so a poll cannot close a cavity as it is opened again.
     /// </summary>
+    [MethodImpl(MethodImplOptions.Synchronized)]
     internal void Open(int time = 10000)
     {
         openTime = time;
@@ -182,6 +185,7 @@ class CavityModel
         return state == CavityLockState.Open;
     }
 
+    [MethodImpl(MethodImplOptions.Synchronized)]
     internal void UpdateState()
     {
         if (state == CavityLockState.Open)

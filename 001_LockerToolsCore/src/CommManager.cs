@@ -21,14 +21,21 @@ namespace Locker.Tools.Core
         private static string _token;
 
         /// <summary>
-        /// A new client is built on each read, carrying whatever token the last successful Login
+        /// Login's client, with no Authorization header; shared, as is BaseClient's.
+        /// </summary>
+        private static readonly HttpClient _loginClient = new HttpClient();
+        private static readonly HttpClient _client = new HttpClient();
+
+        /// <summary>
+        /// The one shared client, given on each read whatever token the last successful Login
         /// stored.
         /// </summary>
         public static HttpClient BaseClient
         {
             get
             {
-                var client = new HttpClient();
+                var client = _client;
+                client.DefaultRequestHeaders.Remove("Authorization");
                 client.DefaultRequestHeaders.Add("Authorization", "Bearer " + _token);
                 return client;
             }
@@ -53,7 +60,7 @@ namespace Locker.Tools.Core
             {
                 // Login goes through a client with no Authorization header, since no token exists
                 // yet.
-                PetroliferaAPI api = new PetroliferaAPI(_api, new HttpClient());
+                PetroliferaAPI api = new PetroliferaAPI(_api, _loginClient);
                 var response = api.LoginAsync(_serialCode, "<API_SECRET>").Result;
                 if (!response.Ok)
                 {
@@ -108,7 +115,7 @@ namespace Locker.Tools.Core
             {
                 Login();
                 // This client has no Authorization header even though Login has just run.
-                PetroliferaAPI api = new PetroliferaAPI(_api, new HttpClient());
+                PetroliferaAPI api = new PetroliferaAPI(_api, _loginClient);
                 SystemInfo info = new SystemInfo();
                 var response = api.RegistarRaspberryPiAsync(info.SerialCode).Result;
                 if (!response.Ok)
@@ -135,13 +142,13 @@ namespace Locker.Tools.Core
 
             using (AppDBContext context = new AppDBContext())
             {
-                // These lookups run but their results are not used by the event below.
+                // The lookups find the door of the lock at this address and index.
                 Lock lc = context.Locks.Where(b => !b.Deleted).FirstOrDefault(b => b.Address.Equals(address) && b.Channel.Equals(index));
                 Cavity cavidade = context.Cavities.Where(b => !b.Deleted).FirstOrDefault(b => b.Locks.Contains(lc));
-                // The event is always registered with door 1 and an empty message, whatever
-                // address and index were given. Its result is discarded, and an exception thrown
-                // here propagates because there is no try block.
-                RegisterEvent((TiposTipoEvento)evento, string.Empty, 1);
+                // The event is registered with that door (none if no lock matches) and an empty
+                // message. Its result is discarded, and an exception thrown here propagates
+                // because there is no try block.
+                RegisterEvent((TiposTipoEvento)evento, string.Empty, cavidade?.ID);
             }
         }
 
@@ -155,7 +162,7 @@ namespace Locker.Tools.Core
             {
                 Lock lc = context.Locks.Where(b => !b.Deleted).FirstOrDefault(b => b.Address.Equals(address) && b.Channel.Equals(index));
                 Cavity cavidade = context.Cavities.Where(b => !b.Deleted).FirstOrDefault(b => b.Locks.Contains(lc));
-                RegisterEvent((TiposTipoEvento)evento, string.Empty, 1);
+                RegisterEvent((TiposTipoEvento)evento, string.Empty, cavidade?.ID);
             }
         }
 
@@ -480,15 +487,14 @@ namespace Locker.Tools.Core
         }
 
         /// <summary>
-        /// doors is a params array copied into a list. With no doors an empty list is sent. The log
-        /// prints the array's type name, not its elements.
+        /// doors is a params array copied into a list. With no doors an empty list is sent.
         /// </summary>
         public static bool Return(long serviceOrder, params long[] doors)
         {
             try
             {
                 Login();
-                Debug.Log(string.Format("Returned {0} {1} ", serviceOrder, doors));
+                Debug.Log(string.Format("Returned {0} {1} ", serviceOrder, string.Join(",", doors)));
                 PetroliferaAPI api = new PetroliferaAPI(_api, BaseClient);
                 var response = api.RecolhaAsync(serviceOrder, new List<long>(doors)).Result;
                 if (!response.Ok)

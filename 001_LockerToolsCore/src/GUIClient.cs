@@ -12,7 +12,7 @@ namespace Locker.Tools.Core
 {
     /// <summary>
     /// Client for the local interface socket. Frames are JSON objects, one per line. Writes are
-    /// serialized by locks; reads happen on a dedicated thread.
+    /// serialized by one lock; reads happen on a dedicated thread.
     /// </summary>
     public class GUIClient
     {
@@ -50,10 +50,10 @@ namespace Locker.Tools.Core
         }
 
         /// <summary>
-        /// async void: exceptions escaping after the first await cannot be observed by the caller,
-        /// hence the catch-all below.
+        /// Runs on the connection thread, which blocks on each read; nothing observes its
+        /// exceptions, hence the catch-all below.
         /// </summary>
-        public async void Runner()
+        public void Runner()
         {
             try
             {
@@ -64,58 +64,55 @@ namespace Locker.Tools.Core
                     writer = new StreamWriter(stream);
                     reader = new StreamReader(stream);
 
-                    // Accumulates lines until they parse as one frame, so a frame split across
-                    // lines is joined before it is decoded.
+                    // Holds the line being decoded as one frame.
                     StringBuilder json = new StringBuilder();
 
                     while (client.Connected)
                     {
-                        if (stream.DataAvailable)
-                        {
-                            string tmp = await reader.ReadLineAsync();
+                        // Waits for a line; null once the peer has closed the connection.
+                        string tmp = reader.ReadLine();
 
-                            if (tmp != null)
+                        if (tmp != null)
+                        {
+                            try
                             {
-                                try
+                                json.Append(tmp);
+                                Debug.Log("Appended: " + tmp);
+                                // A first pass reads only the Response flag, to pick the
+                                // concrete type for the second pass.
+                                GUIFrame frame = JsonConvert.DeserializeObject<GUIFrame>(json.ToString());
+                                if (frame != null)
                                 {
-                                    json.Append(tmp);
-                                    Debug.Log("Appended: " + tmp);
-                                    // A first pass reads only the Response flag, to pick the
-                                    // concrete type for the second pass.
-                                    GUIFrame frame = JsonConvert.DeserializeObject<GUIFrame>(json.ToString());
-                                    if (frame != null)
+                                    if (frame.Response)
                                     {
-                                        if (frame.Response)
+                                        GUIResponse response = JsonConvert.DeserializeObject<GUIResponse>(json.ToString());
+                                        if (response != null)
                                         {
-                                            GUIResponse response = JsonConvert.DeserializeObject<GUIResponse>(json.ToString());
-                                            if (response != null)
-                                            {
-                                                // The buffer is cleared only after a successful
-                                                // parse. A failing partial frame stays buffered and
-                                                // the next line is appended to it.
-                                                json.Clear();
-                                                ParseResponse(response);
-                                            }
-                                        }
-                                        else
-                                        {
-                                            GUIAction action = JsonConvert.DeserializeObject<GUIAction>(json.ToString());
-                                            if (action != null)
-                                            {
-                                                json.Clear();
-                                                ParseAction(action);
-                                            }
+                                            json.Clear();
+                                            ParseResponse(response);
                                         }
                                     }
-                                } catch (Exception e)
-                                {
-                                    Debug.Error(string.Format("Exception: {0}", e.Message));
+                                    else
+                                    {
+                                        GUIAction action = JsonConvert.DeserializeObject<GUIAction>(json.ToString());
+                                        if (action != null)
+                                        {
+                                            json.Clear();
+                                            ParseAction(action);
+                                        }
+                                    }
                                 }
+                            } catch (Exception e)
+                            {
+                                // A line that is no frame is dropped, so the next starts afresh.
+                                json.Clear();
+                                Debug.Error(string.Format("Exception: {0}", e.Message));
                             }
                         }
-
-                        // Polls DataAvailable every 10 ms instead of blocking on the read.
-                        Thread.Sleep(10);
+                        else
+                        {
+                            break;
+                        }
                     }
                 }
             }
@@ -147,13 +144,12 @@ namespace Locker.Tools.Core
         }
 
         /// <summary>
-        /// ResponseLock and ActionLock are different objects, so a response and an action can be
-        /// written to the shared writer at the same time. writer is null until the reader thread
-        /// has connected.
+        /// Responses take ActionLock too, so a response and an action are never written to the
+        /// shared writer at the same time. writer is null until the reader thread has connected.
         /// </summary>
         public void SendResponse(GUIResponse response)
         {
-            lock (ResponseLock)
+            lock (ActionLock)
             {
                 string json = JsonConvert.SerializeObject(response);
                 writer.Write(json + "\n");
