@@ -59,7 +59,7 @@ namespace Locker.Tools.Tests
         [Fact]
         public void EventDecodesRs232HexAndKeepsOtherPayloadsRaw()
         {
-            var card = SerialFrame.ConvertFrame("0,99,7,15,3141303030304646".Split(','));
+            var card = SerialFrame.ConvertFrame("0,99,7,15,31,3141303030304646,30".Split(','));
             Assert.Equal(("1A0000FF", 7), (Assert.IsType<RS232FrameResponse>(card).CardID, card.SequenceNumber));
             var answer = SerialFrame.ConvertFrame(("0,99,7,20," + Sub(1, 100, 0, 1, 1, 0x30, 1)).Split(','));
             Assert.IsType<ReadDoorResponse>(Assert.IsType<SmartLockerProtocolFrameResponse>(answer).ResponseFrame);
@@ -123,11 +123,27 @@ namespace Locker.Tools.Tests
             reader.FrameReceived += (s, e) => frames.Add(e.Frame);
             reader.Start();
             using var far = pty.OpenFar();
-            far.Write("noise\r$0,99,3,15,3141");
+            far.Write("noise\r$0,99,3,15,31,3141");
             Thread.Sleep(300);
-            far.Write("303030304646#");
+            far.Write("303030304646,30#");
             Assert.True(frames.TryTake(out var frame, 5000));
             Assert.Equal("1A0000FF", ((RS232FrameResponse)((AsyncEventHexFrameResponse)frame).InnerFrame).CardID);
+        }
+
+        [Fact]
+        public void FrameWhoseWriteTimesOutIsLoggedAsNotSent()
+        {
+            var log = new Output();
+            Console.SetOut(log);
+            using var pty = new PtyPair();
+            using var port = new SerialPort(pty.Near, 115200) { WriteTimeout = 200 };
+            port.Open();
+            var sender = new SerialSender(port);
+            sender.Start();
+            // Nobody reads the far end, so a large frame fills the link and its write times out.
+            sender.Send(new SerialFrame(new[] { "0", "1", "0", new string('x', 1 << 20) }));
+            Assert.True(log.Shows("-Error: Frame not sent: $0,1,0,xxx"));
+            sender.Stop();
         }
 
         [Fact]
@@ -170,7 +186,7 @@ namespace Locker.Tools.Tests
             var processor = Processor(pty);
             var card = new TaskCompletionSource<string>();
             processor.TokenReceived += (s, e) => card.TrySetResult(e.Token);
-            far.Write("$0,100,0,15,3141303030304646#\n");
+            far.Write("$0,100,0,15,31,3141303030304646,30#\n");
             Assert.Equal("1A0000FF", await card.Task.WaitAsync(TimeSpan.FromSeconds(5)));
             processor.StopReader();
         }

@@ -96,11 +96,12 @@ namespace Locker.Tools.Tests
         }
 
         /// <summary>
-        /// A card read as the board sends it: the card id in ASCII hex.
+        /// A card read as the board sends it: read indicator "1", the card id and error code "0",
+        /// each in ASCII hex.
         /// </summary>
         public static void SendCard(SerialPort far, string id)
         {
-            far.Write($"$0,99,0,15,{string.Concat(id.Select(c => ((int)c).ToString("X2")))}#\n");
+            far.Write($"$0,99,0,15,31,{string.Concat(id.Select(c => ((int)c).ToString("X2")))},30#\n");
         }
     }
 

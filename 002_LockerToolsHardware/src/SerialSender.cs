@@ -145,8 +145,16 @@ namespace Locker.Tools.Hardware
                             // check and the write.
                             if (port != null && port.IsOpen)
                             {
-                                //send command
-                                _port.WriteLine(message);
+                                // A port that fails the write loses this frame only, as below.
+                                try
+                                {
+                                    //send command
+                                    _port.WriteLine(message);
+                                }
+                                catch (Exception e)
+                                {
+                                    Locker.Tools.Tools.Debug.Error("Frame not sent: " + message + " " + e.Message);
+                                }
                             }
                             else
                             {

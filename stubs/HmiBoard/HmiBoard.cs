@@ -3,7 +3,7 @@
 // "$...#" a line: a locker request gets an AsyncEventHex answer of its own type, WriteLock opens
 // that lock's door and ReadDoor tells whether it is still open; a door shuts by itself some seconds
 // after it opened. Any other frame gets OperationSucceed. A line "card <id>" on standard input is
-// sent as a card read.
+// sent as a card read (read indicator "1", the id, error code "0").
 // Usage: HmiBoard <port> [seconds a door stays open, 10 by default]
 using System;
 using System.Collections.Generic;
@@ -34,7 +34,7 @@ namespace HmiBoard
                     var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
                     if (words.Length == 2 && words[0] == "card")
                     {
-                        Send(port, $"$0,99,0,15,{string.Concat(words[1].Select(c => ((int)c).ToString("X2")))}#");
+                        Send(port, $"$0,99,0,15,31,{string.Concat(words[1].Select(c => ((int)c).ToString("X2")))},30#");
                     }
                 }
             }) { IsBackground = true }.Start();

@@ -9,7 +9,7 @@ namespace Locker.Tools.Hardware.Frames
     {
         #region Properties
         /// <summary>
-        /// Raw field 4 text; stays null when fewer than five fields arrive.
+        /// Raw field 5 text; stays null when fewer than six fields arrive.
         /// </summary>
         public string CardID { get; private set; }
         #endregion
@@ -17,10 +17,11 @@ namespace Locker.Tools.Hardware.Frames
         #region Constructors
         public RS232FrameResponse(string[] splitted) : base(splitted)
         {
-            if (splitted != null && splitted.Length >= 5)
+            if (splitted != null && splitted.Length >= 6)
             {
-                // Field 3 (response) is skipped; only the text at index 4 is kept.
-                CardID = splitted[4];
+                // Fields 3 (response) and 4 (read indicator) are skipped; only the card id at
+                // index 5 is kept.
+                CardID = splitted[5];
             }
         }
         #endregion
