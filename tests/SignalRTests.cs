@@ -4,6 +4,8 @@ using System.Net.Sockets;
 using System.Threading.Tasks;
 using Locker.Tools.SignalR;
 using Locker.Tools.SignalR.DTO;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.SignalR;
 using Xunit;
 
 namespace Locker.Tools.Tests
@@ -18,9 +20,7 @@ namespace Locker.Tools.Tests
             await app.StartAsync();
             try
             {
-                ServerManager.Init(app.Urls.First() + "/hub", "LOCKER-01");
-                for (int i = 0; i < 100 && !ServerManager.IsConnected(); i++)
-                    await Task.Delay(50);
+                await ServerManager.Init(app.Urls.First() + "/hub", "LOCKER-01");
 
                 var cavities = (await ServerManager.GetCavities()).Value;
                 Assert.Equal(new[] { "1", "2", "3", "4" }, cavities.Select(c => c.Name));
@@ -76,6 +76,57 @@ namespace Locker.Tools.Tests
                 (await ServerManager.GetProduct("SN0001")).Message,
             };
             Assert.All(messages, m => Assert.Equal("Disconnected", m));
+            await ServerManager.Disconnect();
         }
+
+        [Fact]
+        public async Task HubThatComesUpLaterIsConnectedTo()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var url = $"http://127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}";
+            listener.Stop();
+            await ServerManager.Connect(url + "/hub");
+            // Longer than the first retry's wait, so that retry fails too.
+            await Task.Delay(5000);
+            var app = BackOffice.Program.Build(new[] { "--urls", url });
+            await app.StartAsync();
+            try
+            {
+                for (int i = 0; i < 100 && !ServerManager.IsConnected(); i++)
+                    await Task.Delay(100);
+                Assert.True(ServerManager.IsConnected());
+            }
+            finally
+            {
+                await ServerManager.Disconnect();
+                await app.StopAsync();
+            }
+        }
+
+        [Fact]
+        public async Task HubCallThatThrowsDuringInitReachesTheCaller()
+        {
+            var app = BackOffice.Program.Build(new[] { "--urls", "http://127.0.0.1:0" });
+            app.MapHub<FailingHub>("/failing");
+            await app.StartAsync();
+            try
+            {
+                await Assert.ThrowsAsync<HubException>(() => ServerManager.Init(app.Urls.First() + "/failing", "LOCKER-01"));
+            }
+            finally
+            {
+                await ServerManager.Disconnect();
+                await app.StopAsync();
+            }
+        }
+    }
+
+    /// <summary>
+    /// A hub whose Ping fails on the server.
+    /// </summary>
+    public class FailingHub : Hub
+    {
+        public Result<PongDTO> Ping(Context ctx, PingDTO ping) => throw new HubException("Ping failed");
     }
 }

@@ -16,11 +16,11 @@ namespace Locker.Tools.SignalR;
 public class ServerManager
 {
     /// <summary>
-    /// async void, so callers cannot await it and exceptions after the first await are not
-    /// observed. Steps run in order: the serial must be set before Connect because every invoke
-    /// sends ctx.
+    /// Callers await it, and an exception from a step, such as a hub call that throws, reaches
+    /// them. Steps run in order: the serial must be set before Connect because every invoke sends
+    /// ctx.
     /// </summary>
-    public static async void Init(string url, string serial)
+    public static async Task Init(string url, string serial)
     {
         // Instance is initialised by its property initialiser, so this only throws if static
         // initialisation failed.
@@ -37,7 +37,8 @@ public class ServerManager
     }
 
     /// <summary>
-    /// Each call builds a new HubConnection and replaces the previous one without stopping it.
+    /// Each call builds a new HubConnection and replaces the previous one without stopping it. A
+    /// start that fails is logged and retried as a dropped connection is.
     /// </summary>
     public static async Task Connect(string endpoint)
     {
@@ -48,25 +49,26 @@ public class ServerManager
                 .WithUrl(new Uri(endpoint))
                 .Build();
 
-            // Handlers are attached only after StartAsync succeeds; if start throws, Closed is
-            // never subscribed and no automatic retry happens.
+            // event onclose retry connect; attached before the start, so that a connection that a
+            // retry brings up is watched as well
+            Instance.connection.Closed += Instance.OnClosed;
+
             await Instance.connection.StartAsync();
 
             RegisterMethods();
-
-            // event onclose retry connect
-            Instance.connection.Closed += Instance.OnClosed;
         }
         catch (Exception e)
         {
             Console.WriteLine("Error: " + e);
+            // Closed is not raised for a start that fails, so the retry begins here.
+            _ = Instance.OnClosed(e);
         }
     }
 
     /// <summary>
     /// Waits 0 to 4 whole seconds (Next(0,5) excludes 5), e.g. 3 gives a 3000 ms delay, to spread
-    /// reconnects from many kiosks. A failed restart is only logged, and Closed does not fire again
-    /// for it, so retries stop there.
+    /// reconnects from many kiosks. Closed does not fire for a failed restart, so it is logged and
+    /// tried again the same way while the connection stays down; Disconnect ends the retries.
     /// </summary>
     private async Task OnClosed(Exception? error)
     {
@@ -81,6 +83,8 @@ public class ServerManager
         catch(Exception ex)
         {
             LOG.Error(ex);
+            if (connection?.State == HubConnectionState.Disconnected)
+                _ = OnClosed(ex);
         }
     }
 
@@ -98,6 +102,8 @@ public class ServerManager
             {
                 Instance.connection.Closed -= Instance.OnClosed;
                 await Instance.connection.StopAsync();
+                // No connection is left for a pending retry to start again.
+                Instance.connection = null;
             }
         }
         catch (Exception e)

@@ -11,10 +11,7 @@ namespace ServerManagerExample
     {
         public static async Task Main(string[] args)
         {
-            ServerManager.Init(args[0], "LOCKER-01");
-            // Init is async void: wait for the connection it starts.
-            for (int i = 0; i < 50 && !ServerManager.IsConnected(); i++)
-                await Task.Delay(100);
+            await ServerManager.Init(args[0], "LOCKER-01");
 
             var cavities = await ServerManager.GetCavities();
             Console.WriteLine($"GetCavities: ok={cavities.Ok} {cavities.Message} {string.Join(", ", cavities.Value?.Select(c => $"{c.Name} (lock {c.Locks.First().Address}/{c.Locks.First().Channel})") ?? [])}");
