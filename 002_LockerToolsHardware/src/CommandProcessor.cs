@@ -53,7 +53,7 @@ namespace Locker.Tools.Hardware
         private static Semaphore _pool;
 
         /// <summary>
-        /// This list is never read or written in the shown code.
+        /// This list is never read or written.
         /// </summary>
         private List<SerialFrame> waitingFrames = new List<SerialFrame>();
         
@@ -108,7 +108,7 @@ namespace Locker.Tools.Hardware
         /// <param name="args"></param>
         private void Reader_FrameReceived(object source, FrameReceivedEventArgs args)
         {
-            // This handler is not subscribed anywhere in the shown code.
+            // This handler is not subscribed anywhere.
             if (args.Frame.TypeOfFrame is SerialFrame.FrameType.AsyncEventHex or SerialFrame.FrameType.AsyncEvent)
             {
                 ProcessFrame(args.Frame);

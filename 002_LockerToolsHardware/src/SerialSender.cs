@@ -135,7 +135,7 @@ namespace Locker.Tools.Hardware
                         {
                             //Send frames in the queue
                             string message = _frames[0].Message;
-                            //Start werwafing for response frame
+                            //Start waiting for response frame
                             _frames[0].StartTimeout();
                             //Remove Frames From the queue
                             _frames.RemoveAt(0);

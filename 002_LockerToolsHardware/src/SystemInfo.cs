@@ -145,7 +145,7 @@ namespace Locker.Tools.Hardware
                         {
                             // The value is in kB, so dividing by 1024 gives MB; "MemTotal: 2048000
                             // kB" gives 2000. Parsing uses the current culture.
-                            RAMCapacity = double.Parse(parts[1].Trim().Split(" ")[0]) / (1024);
+                            RAMCapacity = double.Parse(parts[1].Trim().Split(" ")[0]) / 1024;
                         }
                     }
                 }

@@ -24,7 +24,7 @@ namespace Locker.Tools.Tools
             // Without debug symbols the file name is null, so "NA" is shown instead. Splitting on
             // both separators takes the last segment of Windows or Unix paths.
             string[] fileParts = String.IsNullOrEmpty(filePath) ? new[] { "NA" } : filePath.Split('\\', '/');
-            string fileName = fileParts[(fileParts.Length - 1)];            
+            string fileName = fileParts[fileParts.Length - 1];            
             string callerInfo = $"{fileName}|{trace.GetMethod().Name}:{trace.GetFileLineNumber()}";
 
             Console.WriteLine($"{callerInfo}-{type}: {msg}");

@@ -254,9 +254,7 @@ namespace Locker.Tools.Hardware.Frames
                 // the catch turns into an empty result.
                 for (int i = 0; i < hexString.Length; i += 2)
                 {
-                    String hs = string.Empty;
-
-                    hs = hexString.Substring(i, 2);
+                    String hs = hexString.Substring(i, 2);
                     // e.g. "41" becomes 0x41, appended as the character 'A'.
                     uint decval = System.Convert.ToUInt32(hs, 16);
                     char character = System.Convert.ToChar(decval);

@@ -61,8 +61,7 @@ namespace Locker.Tools.Hardware.Model
             {
                 Locker.Tools.Tools.Debug.Log("Operation Succeeded");
                 // Null if the inner frame is not a door read reply.
-                var status = response.ResponseFrame as ReadDoorResponse;
-                return status;
+                return response.ResponseFrame as ReadDoorResponse;
             }
             Locker.Tools.Tools.Debug.Error("Operation Failed");
             // Null covers timeout, wrong reply type and device failure alike.

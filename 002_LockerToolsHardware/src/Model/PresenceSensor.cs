@@ -34,8 +34,7 @@ namespace Locker.Tools.Hardware.Model
             {
                 Locker.Tools.Tools.Debug.Log("Operation Succeeded");
                 // Null if the inner frame is not a presence reply.
-                var status = response.ResponseFrame as ReadPresenceSensorResponse;
-                return status;
+                return response.ResponseFrame as ReadPresenceSensorResponse;
             }
             Locker.Tools.Tools.Debug.Error("Operation Failed");
             // Null means no reading, not an empty compartment.

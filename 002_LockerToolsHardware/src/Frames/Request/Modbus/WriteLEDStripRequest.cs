@@ -41,8 +41,8 @@ namespace Locker.Tools.Hardware.Frames.Request.Modbus
         public void SetElements()
         {
             PayloadBytes.Add(FirstLevelAddress);
-            PayloadBytes.Add((Byte)100);
-            PayloadBytes.Add((Byte)0);
+            PayloadBytes.Add(100);
+            PayloadBytes.Add(0);
 
             PayloadBytes.Add(FirstLevelAddress);
             PayloadBytes.Add(SecondLevelAddress);
