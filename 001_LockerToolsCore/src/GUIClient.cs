@@ -70,14 +70,14 @@ namespace Locker.Tools.Core
                     while (client.Connected)
                     {
                         // Waits for a line; null once the peer has closed the connection.
-                        string tmp = reader.ReadLine();
+                        string line = reader.ReadLine();
 
-                        if (tmp != null)
+                        if (line != null)
                         {
                             try
                             {
-                                json.Append(tmp);
-                                Debug.Log("Appended: " + tmp);
+                                json.Append(line);
+                                Debug.Log("Appended: " + line);
                                 // A first pass reads only the Response flag, to pick the
                                 // concrete type for the second pass.
                                 GUIFrame frame = JsonConvert.DeserializeObject<GUIFrame>(json.ToString());

@@ -25,9 +25,9 @@ public interface IHardwareManager
     Task<WriteLockResponse> DisableAsync(string address, int channel);
     void Dispose();
     Task<WriteLockResponse> EnableAsync(string address, int channel);
-    Locker.Tools.Hardware.Frames.BoardInfoFrameResponse GetCompileDateTime();
-    Locker.Tools.Hardware.Frames.BoardInfoFrameResponse GetCompilerVersion();
-    Locker.Tools.Hardware.Frames.BoardInfoFrameResponse GetFirmwareVersion();
+    BoardInfoFrameResponse GetCompileDateTime();
+    BoardInfoFrameResponse GetCompilerVersion();
+    BoardInfoFrameResponse GetFirmwareVersion();
     Task<string> GetFirmwareVersionAsync(string address);
     Task<WriteLockResponse> OpenAsync(string address, int channel, string type = "Modbus");
     void OpenSale(CustomVenda data);

@@ -48,8 +48,7 @@ namespace Locker.Tools.Core.GUI
         /// </summary>
         public GUIResponse ProcessAction(GUIAction guiAction)
         {
-            var ret = new GUIResponse();
-            return ret;
+            return new GUIResponse();
         }
 
         /// <summary>

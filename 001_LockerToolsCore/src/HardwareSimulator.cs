@@ -108,19 +108,19 @@ public class HardwareSimulator : IHardwareManager
         throw new NotSupportedException();
     }
 
-    public Locker.Tools.Hardware.Frames.BoardInfoFrameResponse GetCompileDateTime()
+    public BoardInfoFrameResponse GetCompileDateTime()
     {
-        return new Locker.Tools.Hardware.Frames.BoardInfoFrameResponse();
+        return new BoardInfoFrameResponse();
     }
 
-    public Locker.Tools.Hardware.Frames.BoardInfoFrameResponse GetCompilerVersion()
+    public BoardInfoFrameResponse GetCompilerVersion()
     {
-        return new Locker.Tools.Hardware.Frames.BoardInfoFrameResponse();
+        return new BoardInfoFrameResponse();
     }
 
-    public Locker.Tools.Hardware.Frames.BoardInfoFrameResponse GetFirmwareVersion()
+    public BoardInfoFrameResponse GetFirmwareVersion()
     {
-        return new Locker.Tools.Hardware.Frames.BoardInfoFrameResponse();
+        return new BoardInfoFrameResponse();
     }
 
     public Task<string> GetFirmwareVersionAsync(string address)
