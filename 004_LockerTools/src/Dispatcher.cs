@@ -11,11 +11,11 @@ namespace Locker.Tools
             app = coreApp;
         }
 
-        public static void Run(Action p)
+        public static void Run(Action action)
         {
             if (app == null) return;
 
-            app.Dispatch(p);
+            app.Dispatch(action);
         }
     }
 }

@@ -23,13 +23,13 @@ namespace Locker.Tools
             try
             {
 
-                var obj = File.ReadAllText(FileName);
+                var json = File.ReadAllText(FileName);
 
-                var jObject = JObject.Parse(obj);
+                JObject.Parse(json);
 
                 return true;
             }
-            catch(Exception ex)
+            catch(Exception)
             {
                 return false;
             }
@@ -40,14 +40,11 @@ namespace Locker.Tools
 
             try
             {
-                var obj = File.ReadAllText(FileName);
+                var json = File.ReadAllText(FileName);
 
-                var parsedSpec = JsonConvert.DeserializeObject<LockerLayoutSpec>(obj);
-
-                var lockers = parsedSpec.lockerSpec;
-                return parsedSpec;
+                return JsonConvert.DeserializeObject<LockerLayoutSpec>(json);
             }
-            catch (Exception ex)
+            catch (Exception)
             {                
                 return null;
             }

@@ -75,7 +75,7 @@ namespace Locker.Tools
                 }
                 // Qt gets the raw argument array, not the parsed options.
                 using var app = new QGuiApplication(Args);
-                using var qqae = new QQmlApplicationEngine();
+                using var engine = new QQmlApplicationEngine();
                 // QML imports these types as module "pt.quabelor" 1.0, and they must be registered
                 // before Load.
                 Qml.Net.Qml.RegisterType<QmlListModelWrapper>("pt.quabelor", 1, 0);
@@ -88,16 +88,16 @@ namespace Locker.Tools
 
                 // Registered before Load so bindings resolve when main.qml is read. The watchdog
                 // below repeats this list, so keep both in step.
-                qqae.SetContextProperty("lockerSpecs", lockerSpecs);
-                qqae.SetContextProperty("AppStyle", appStyle);
-                qqae.SetContextProperty("sysInfo", sysInfo);
-                qqae.SetContextProperty("authenticator", authenticator);
-                qqae.SetContextProperty("doorManager", doorManager);
-                qqae.SetContextProperty("productManager", productManager);
-                qqae.SetContextProperty("parcelContainer", parcel);
-                qqae.SetContextProperty("dbSettings", dbSettings);
+                engine.SetContextProperty("lockerSpecs", lockerSpecs);
+                engine.SetContextProperty("AppStyle", appStyle);
+                engine.SetContextProperty("sysInfo", sysInfo);
+                engine.SetContextProperty("authenticator", authenticator);
+                engine.SetContextProperty("doorManager", doorManager);
+                engine.SetContextProperty("productManager", productManager);
+                engine.SetContextProperty("parcelContainer", parcel);
+                engine.SetContextProperty("dbSettings", dbSettings);
 
-                qqae.Load("QML/main.qml");
+                engine.Load("QML/main.qml");
 
                 // Migration and door loading run off the UI thread so the window can appear while
                 // the database is prepared. doorManager.load comes after Migrate so its tables
@@ -124,50 +124,50 @@ namespace Locker.Tools
                         {
                             var error = false;
 
-                            if (appStyle is null || qqae.GetContextProperty("AppStyle") is null)
+                            if (appStyle is null || engine.GetContextProperty("AppStyle") is null)
                             {
                                 error = true;
                                 Debug.Error("AppStyle is null");
                             }
 
-                            if (sysInfo is null || qqae.GetContextProperty("sysInfo") is null)
+                            if (sysInfo is null || engine.GetContextProperty("sysInfo") is null)
                             {
                                 error = true;
                                 Debug.Error("SystemInfo is null");
                             }
 
-                            if (authenticator is null || qqae.GetContextProperty("authenticator") is null)
+                            if (authenticator is null || engine.GetContextProperty("authenticator") is null)
                             {
                                 error = true;
                                 Debug.Error("Authenticator is null");
                             }
 
-                            if (doorManager is null || qqae.GetContextProperty("doorManager") is null)
+                            if (doorManager is null || engine.GetContextProperty("doorManager") is null)
                             {
                                 error = true;
                                 Debug.Error("DoorManager is null");
 
                             }
 
-                            if (productManager is null || qqae.GetContextProperty("productManager") is null)
+                            if (productManager is null || engine.GetContextProperty("productManager") is null)
                             {
                                 error = true;
                                 Debug.Error("ProductManager is null");
                             }
 
-                            if (lockerSpecs is null || qqae.GetContextProperty("lockerSpecs") is null)
+                            if (lockerSpecs is null || engine.GetContextProperty("lockerSpecs") is null)
                             {
                                 error = true;
                                 Debug.Error("LockerLayoutSpecification is null");
                             }
 
-                            if (parcel is null || qqae.GetContextProperty("parcelContainer") is null)
+                            if (parcel is null || engine.GetContextProperty("parcelContainer") is null)
                             {
                                 error = true;
                                 Debug.Error("Parcel is null");
                             }
 
-                            if (dbSettings is null || qqae.GetContextProperty("dbSettings") is null)
+                            if (dbSettings is null || engine.GetContextProperty("dbSettings") is null)
                             {
                                 error = true;
                                 Debug.Error("DBSettings is null");
@@ -175,23 +175,23 @@ namespace Locker.Tools
 
                             if (error)
                             {
-                                Debug.Log("Engine: " + qqae.Handle);
-                                authenticator!.disableAuth();
+                                Debug.Log("Engine: " + engine.Handle);
+                                authenticator.disableAuth();
 
                                 Dispatcher.Run(() =>
                             {
                                 // These names must stay identical to the first registration and to the
                                 // names the QML uses.
-                                qqae!.SetContextProperty("lockerSpecs", lockerSpecs);
-                                qqae!.SetContextProperty("AppStyle", appStyle);
-                                qqae!.SetContextProperty("sysInfo", sysInfo);
-                                qqae!.SetContextProperty("authenticator", authenticator);
-                                qqae!.SetContextProperty("doorManager", doorManager);
-                                qqae!.SetContextProperty("productManager", productManager);
-                                qqae!.SetContextProperty("parcelContainer", parcel);
-                                qqae!.SetContextProperty("dbSettings", dbSettings);
+                                engine.SetContextProperty("lockerSpecs", lockerSpecs);
+                                engine.SetContextProperty("AppStyle", appStyle);
+                                engine.SetContextProperty("sysInfo", sysInfo);
+                                engine.SetContextProperty("authenticator", authenticator);
+                                engine.SetContextProperty("doorManager", doorManager);
+                                engine.SetContextProperty("productManager", productManager);
+                                engine.SetContextProperty("parcelContainer", parcel);
+                                engine.SetContextProperty("dbSettings", dbSettings);
                             });
-                                authenticator!.enableAuth();
+                                authenticator.enableAuth();
                             }
                         });
 
@@ -203,7 +203,7 @@ namespace Locker.Tools
                 Scanner.Start();
 
                 // The scanner is started before it is handed to productManager.
-                productManager!.AttachScanner(Scanner);
+                productManager.AttachScanner(Scanner);
 
                 // Initialised before Hal exists because the token handler posts to the UI through
                 // Dispatcher.Run.
@@ -401,8 +401,8 @@ namespace Locker.Tools
 
                 // Brand and model compare case-insensitively. Product types are never created
                 // here, so a row whose type does not already exist is skipped.
-                ProductType? type_id = appdb.ProductTypes.Where(b => b.Family == family && b.Brand.ToLower().Equals(brand.ToLower()) && b.Model.ToLower().Equals(model.ToLower()))?.FirstOrDefault();
-                if (type_id is null)
+                ProductType? productType = appdb.ProductTypes.Where(b => b.Family == family && b.Brand.ToLower().Equals(brand.ToLower()) && b.Model.ToLower().Equals(model.ToLower()))?.FirstOrDefault();
+                if (productType is null)
                 {
                     continue;
                 }
@@ -411,7 +411,7 @@ namespace Locker.Tools
                 {
                     Family = family,
                     SerialNumber = serial_number,
-                    TypeID = type_id.ID
+                    TypeID = productType.ID
                 });
                 appdb.SaveChanges();
             }
@@ -498,9 +498,9 @@ Default = "COM8")]
         /// <summary>
         /// Accepts any object; the signal lets QML re-read the count.
         /// </summary>
-        public void append(object language)
+        public void append(object item)
         {
-            items.Add(language);
+            items.Add(item);
             this.ActivateSignal("sizeChanged");
         }
 
