@@ -90,7 +90,7 @@ namespace Locker.Tools.Hardware
                 // and Start will subscribe to a port that never raises data.
                 port.Open();
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 // The exception is dropped here; only the port name reaches the log.
                 Locker.Tools.Tools.Debug.Error($"Port {port.PortName} cannot be opened");
