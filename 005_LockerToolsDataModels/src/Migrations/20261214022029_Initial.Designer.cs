@@ -8,7 +8,7 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 #nullable disable
 
-namespace Locker.Tools.Data.src.Migrations
+namespace Locker.Tools.Data.Migrations
 {
     [DbContext(typeof(AppDBContext))]
     [Migration("20261214022029_Initial")]

@@ -3,7 +3,7 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 #nullable disable
 
-namespace Locker.Tools.Data.src.Migrations
+namespace Locker.Tools.Data.Migrations
 {
     /// <inheritdoc />
     public partial class Initial : Migration
