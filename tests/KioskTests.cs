@@ -17,10 +17,11 @@ using Xunit;
 namespace Locker.Tools.Tests
 {
     /// <summary>
-    /// The kiosk's jobs on the objects that Program made, as the QML reaches them, with the test as
-    /// the board. Signals are printed by the dispatcher running as app.Exec runs it in the kiosk.
+    /// The kiosk's card, scan and door work on the objects that Program made, as the QML reaches
+    /// them, with the test as the board. Signals are printed by the dispatcher running as app.Exec
+    /// runs it in the kiosk.
     /// </summary>
-    public class BoardJobTests
+    public class KioskTests
     {
         private static readonly Lazy<QGuiApplication> app = new(() =>
         {
